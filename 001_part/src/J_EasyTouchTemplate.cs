@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+[Serializable]
+public partial class J_EasyTouchTemplate : MonoBehaviour
+{
+	/// <summary>
+	/// Has no fields or methods; attaching it adds no behaviour.
+	/// </summary>
+	public J_EasyTouchTemplate()
+{
+}
+}

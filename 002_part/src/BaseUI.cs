@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BaseUI : MonoBehaviour
+{
+   
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

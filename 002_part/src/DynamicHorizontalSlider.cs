@@ -1,0 +1,61 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Rebuilds noOfItems copies of item under scrollContent each time it is enabled, named "1" to "n".
+/// </summary>
+public class DynamicHorizontalSlider : MonoBehaviour
+{
+    public int noOfItems;
+    public GameObject item;
+    public GridLayoutGroup gridLayout;
+    public RectTransform scrollContent;
+    public ScrollRect scrollRect;
+    public Rect cellPos;
+    private void OnEnable()
+    {
+        InitializeList();
+    }
+
+    private void ClearOldElement()
+    {
+        for (var i = 0; i < scrollContent.transform.childCount; i++)
+        {
+            // Destroy is deferred to the end of the frame, so childCount does not shrink during
+            // this loop and the old children still count in SetContentHeight.
+            Destroy(scrollContent.transform.GetChild(i).gameObject);
+        }
+    }
+    public void SetContentHeight()
+    {
+        // Adds 200 per child beyond the first to the current width, e.g. 5 children add 800, and
+        // each call adds again.
+        float scrollContentHeight = ((scrollContent.transform.childCount - 1) * 200);
+        Debug.Log("scrollContentHeight = " + scrollContentHeight);
+        scrollContent.sizeDelta = new Vector2(scrollContent.sizeDelta.x + scrollContentHeight, scrollContent.sizeDelta.y);
+    }
+    private void InitializeList()
+    {
+        ClearOldElement();
+        for (var i = 0; i < noOfItems; i++)
+        {
+            InitializeNewItem((string.Empty + (i + 1)));
+        }
+        SetContentHeight();
+    }
+    private void InitializeNewItem(string name)
+    {
+        GameObject go = Instantiate(item) as GameObject;
+        go.name = name;
+        go.transform.parent = scrollContent.transform;
+        go.GetComponent<RectTransform>().rect.Set(cellPos.x, cellPos.y, cellPos.width, cellPos.height);
+        go.SetActive(true);
+    }
+    void Start()
+    {
+        SetContentHeight();
+    }
+    void Update()
+    {
+
+    }
+}
