@@ -11,7 +11,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
     }
     public enum Enemy_Behavior
     {
-        Attacking, Running, Idle_Walk, Alert, Idle
+        Attacking, Running, Idle_Walk, Alert, Idle, Dead
 
     }
     public State EnemyType;

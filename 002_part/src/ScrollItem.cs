@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class ScrollItem : MonoBehaviour
 {
     public Text indexText;
-    public DynamicScrollView dynamicScrollView;
+    public DynamicHorizontalSlider dynamicScrollView;
     private void OnEnable()
     {
         // The label shows the object name, so the name must be set before the item is enabled.
