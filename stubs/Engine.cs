@@ -42,7 +42,7 @@ namespace UnityEngine
             frame = 0; time = 0; pending = null; building = false;
             Time.timeScale = 1f;
             Input.Clear();
-            GUI.tooltip = ""; GUI.skin = null;
+            GUI.tooltip = ""; GUI.skin = null; GUI.click = null; GUI.labels.Clear();
         }
 
         internal static void RequestLoad(object level)

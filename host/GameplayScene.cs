@@ -1,0 +1,2 @@
+using UnityEngine;
+public static class GameplayScene { public static void Build() { } }
