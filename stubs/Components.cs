@@ -164,6 +164,7 @@ namespace UnityEngine
         public bool isDone { get { return true; } }
         public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
         public string data { get { return text; } }
+        readonly string file;
 
         public WWW(string url)
         {
@@ -175,6 +176,7 @@ namespace UnityEngine
                 return;
             }
             string path = Path.Combine(root, uri.Host, uri.AbsolutePath.TrimStart('/'));
+            file = Path.GetFileName(path);
             if (File.Exists(path)) bytes = File.ReadAllBytes(path);
             else error = "404 Not Found";
         }
@@ -183,6 +185,7 @@ namespace UnityEngine
         public void LoadImageIntoTexture(Texture2D tex)
         {
             if (bytes == null || bytes.Length < 24) return;
+            tex.name = file;
             tex.width = (bytes[16] << 24) | (bytes[17] << 16) | (bytes[18] << 8) | bytes[19];
             tex.height = (bytes[20] << 24) | (bytes[21] << 16) | (bytes[22] << 8) | bytes[23];
         }

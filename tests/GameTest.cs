@@ -17,10 +17,7 @@ public abstract class GameTest
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS", null);
         Environment.SetEnvironmentVariable("WWW_ROOT", Path.Combine(Root, "stubs", "www"));
-        Engine.Reset();
         PlayerPrefs.DeleteAll();
-        Advertisement.Reset();
-        typeof(Singleton<GameController>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Console.SetOut(log);
     }
 
@@ -34,7 +31,14 @@ public abstract class GameTest
         }
     }
 
-    protected void Start(string scene) { Commands.Start(scene); }
+    // Launches the game afresh on SCENE; PlayerPrefs stay, as on a device.
+    protected void Start(string scene)
+    {
+        Engine.Reset();
+        Advertisement.Reset();
+        typeof(Singleton<GameController>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Commands.Start(scene);
+    }
 
     // Runs host commands and returns what they printed.
     protected string Run(params string[] lines)

@@ -182,7 +182,7 @@ public class CoinsOffersPanel : MonoBehaviour
     {
         checkDay();
 
-        if (Difference.Hours > 1)
+        if (Difference.TotalHours >= 1)
         {
             ref_timeRemaining.text = "50 Coins";
             interactTrue();
