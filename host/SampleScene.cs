@@ -44,7 +44,7 @@ public static class SampleScene
         Obj("BordLeft").Add<bord>().type = 1;
         Obj("BordRight").Add<bord>().type = 2;
 
-        // Its Connect button (10,70,200,70) lies over the GUI's second row: a click there reaches both.
+        // Its Connect button (10,70,200,70) lies under the GUI's second row, drawn first, which takes those clicks.
         var play = Obj("JSUseExample");
         play.Add<PlayServicePlugin>();
         play.Add<JSUseExample>();
@@ -81,16 +81,9 @@ public static class SampleScene
 
         var item = Btn("Item", view.transform, null, false).gameObject;
         var scrollItem = item.Add<ScrollItem>();
+        item.GetComponent<Button>().onClick.AddListener(scrollItem.OnRemoveMe);
         scrollItem.indexText = Txt("Index", item.transform);
         scrollItem.dynamicScrollView = slider;
-        item.Add<RemoveButtonWiring>();
         slider.item = item;
     }
-}
-
-// Stands in for the item Button's onClick entry in the scene file (ScrollItem.OnRemoveMe on its own
-// object), which Instantiate carries over to each copy; a listener added in code is not copied.
-public class RemoveButtonWiring : MonoBehaviour
-{
-    void Awake() { GetComponent<Button>().onClick.AddListener(GetComponent<ScrollItem>().OnRemoveMe); }
 }

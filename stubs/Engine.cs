@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<double, Object>> doomed = new List<KeyValuePair<double, Object>>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static int serial;
         static bool building;
         static Scene pending;
@@ -290,7 +290,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name, int args)
         {
-            string key = type.FullName + "." + name + "/" + args;
+            var key = (type, name, args);
             if (methods.TryGetValue(key, out var found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
             {
@@ -374,6 +374,7 @@ namespace UnityEngine
         static object Remap(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out var c) ? c : o;
+            if (v is Events.UnityEvent e) return e.CopyFor(t => Remap(t, map));
             if (v is Array a)
             {
                 var n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

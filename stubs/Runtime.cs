@@ -152,7 +152,9 @@ namespace UnityEngine
         public static bool Button(Rect position, GUIContent content)
         {
             if (position.Contains(Mouse) && !string.IsNullOrEmpty(content.tooltip)) tooltip = content.tooltip;
-            return click.HasValue && position.Contains(click.Value);
+            if (!click.HasValue || !position.Contains(click.Value)) return false;
+            click = null;
+            return true;
         }
         public static void Label(Rect position, string text) { drawing.Add(text); }
         internal static void BeginFrame() { tooltip = ""; drawing = new List<string>(); }

@@ -13,6 +13,17 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var call in listeners.ToArray()) call(); }
+
+        // Instantiate keeps the listeners that call a method of an object, as a scene file's
+        // entries are kept, pointed at that object's clone; lambdas added at run time are not kept.
+        internal UnityEvent CopyFor(Func<Object, object> remap)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
+            foreach (var call in listeners)
+                if (call.Target is Object target)
+                    copy.listeners.Add((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), remap(target), call.Method));
+            return copy;
+        }
     }
 }
 
@@ -50,7 +61,7 @@ namespace UnityEngine.UI
     public class Button : Selectable
     {
         public class ButtonClickedEvent : Events.UnityEvent { }
-        [NonSerialized] public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
         public override string Describe() { return interactable ? "interactable" : "not interactable"; }
     }
 
