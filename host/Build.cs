@@ -46,6 +46,17 @@ public static class Build
         return b;
     }
 
+    // The SoundController, StoreManager and AllAds objects that both game scenes hold.
+    public static void Services()
+    {
+        var sound = Obj("SoundController");
+        sound.Audio();
+        var sc = sound.Add<SoundController>();
+        sc.ButtonClick = Clip("ButtonClick"); sc.MainMenuMusic = Clip("MainMenuMusic"); sc.InGameMusic = Clip("InGameMusic");
+        Obj("StoreManager").Add<StoreManager>();
+        Obj("AllAds").Add<AllAds>();
+    }
+
     // Placeholder art: a named object and nothing more.
     public static Sprite Sprite(string name) { return new Sprite { name = name }; }
     public static AudioClip Clip(string name) { return new AudioClip { name = name }; }

@@ -13,12 +13,7 @@ public static class MenuScene
         var cam = Obj("Main Camera", null, 0, 1, -10);
         cam.tag = "MainCamera";
         cam.Add<Camera>();
-        var sound = Obj("SoundController");
-        sound.Audio();
-        var sc = sound.Add<SoundController>();
-        sc.ButtonClick = Clip("ButtonClick"); sc.MainMenuMusic = Clip("MainMenuMusic"); sc.InGameMusic = Clip("InGameMusic");
-        Obj("StoreManager").Add<StoreManager>();
-        Obj("AllAds").Add<AllAds>();
+        Services();
 
         var canvas = UI("Canvas", null);
         canvas.Add<UIController>();
