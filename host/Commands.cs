@@ -38,7 +38,7 @@ public static class Commands
 
     static void Do(string[] w)
     {
-        GameObject a, b;
+        GameObject a;
         switch (w[0])
         {
             case "wait": Engine.Run(float.Parse(w[1], Inv)); break;

@@ -76,8 +76,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = "trigger"; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
         public bool IsTriggered(string name) { return parameters.TryGetValue(name, out var v) && v is string; }
         public override string Describe()
@@ -112,7 +110,7 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool playOnAwake = true;
-        public float spatialBlend, minDistance = 1f, volume = 1f;
+        public float spatialBlend, minDistance = 1f;
         public bool isPlaying { get; private set; }
         public AudioClip lastOneShot { get; private set; }
         public void Play() { if (isActiveAndEnabled) isPlaying = true; }

@@ -199,7 +199,6 @@ namespace UnityEngine
             Time.deltaTime = 0.02f * Time.timeScale;
             time += Time.deltaTime;
             Time.time = (float)time;
-            Time.frameCount = frame;
             var behaviours = Behaviours();
             foreach (var mb in behaviours)
                 if (!mb.started && Running(mb))
@@ -343,7 +342,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag, layer = src.layer, active = src.active };
+            var go = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag, active = src.active };
             map[src] = go;
             map[src.transform] = go.transform;
             if (parent != null) { go.transform.parentT = parent; parent.children.Add(go.transform); }

@@ -59,7 +59,6 @@ namespace UnityEngine
         [NonSerialized] internal int serial;
         internal bool active = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
@@ -105,7 +104,6 @@ namespace UnityEngine
             foreach (Transform child in tr.children.ToArray()) child.gameObject.SetActiveRecursively(state);
             SetActive(state);
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -136,7 +134,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name) { return Engine.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -165,7 +162,6 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -209,7 +205,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -247,11 +242,8 @@ namespace UnityEngine
         {
             foreach (var co in routines.Where(c => c.routine == routine).ToList()) Engine.Stop(co);
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.Stop(routine); }
         public void StopAllCoroutines() { foreach (var co in routines.ToList()) Engine.Stop(co); }
 
         public void Invoke(string methodName, float time) { Engine.Schedule(this, methodName, time); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.target == this && i.method == methodName); }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeScale = 1f;
-        public static int frameCount { get; internal set; }
     }
 
     public enum KeyCode { None, Escape, Space, Return }
@@ -43,7 +42,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
@@ -128,7 +126,6 @@ namespace UnityEngine
         internal Collision(Collider collider) { this.collider = collider; }
         public Collider collider { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public class GUIContent
