@@ -21,13 +21,11 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-        static int serial;
         static bool building;
         static Scene pending;
         internal static int frame;
         internal static double time;
         internal static int loadedLevel;
-        internal static string loadedLevelName = "";
 
         public static void RegisterScene(int index, string name, Action build)
         {
@@ -61,7 +59,6 @@ namespace UnityEngine
             if (s == null) return;
             foreach (GameObject go in objects.Where(g => !g.transform.root.gameObject.keep).ToList()) Kill(go);
             loadedLevel = s.index;
-            loadedLevelName = s.name;
             building = true;
             try { s.build(); }
             finally { building = false; }
@@ -75,16 +72,13 @@ namespace UnityEngine
             return root;
         }
 
-        public static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
+        // A snapshot of the scene's objects: destroyed ones leave the list at once.
+        public static IEnumerable<GameObject> Live() { return objects.ToList(); }
 
         // Every object of the scene, inactive ones too, by name.
-        public static List<GameObject> FindAll(string name) { return objects.Where(g => !g.destroyed && g.name == name).ToList(); }
+        public static List<GameObject> FindAll(string name) { return objects.Where(g => g.name == name).ToList(); }
 
-        internal static void Register(GameObject go)
-        {
-            go.serial = ++serial;
-            objects.Add(go);
-        }
+        internal static void Register(GameObject go) { objects.Add(go); }
 
         internal static IEnumerable<Transform> Subtree(Transform t)
         {
@@ -97,25 +91,23 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
-            if (Quiet(c.go) || !c.go.activeInHierarchy) return;
-            if (c is MonoBehaviour mb) Wake(mb);
-            else if (c is Behaviour b && b.on) b.Switched(true);
+            if (!Quiet(c.go) && c.go.activeInHierarchy) Wake(c);
         }
 
-        static void Wake(MonoBehaviour mb)
+        static void Wake(Component c)
         {
-            if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
-            if (mb.on && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnEnable");
+            if (c is MonoBehaviour mb)
+            {
+                if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
+                if (mb.on && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnEnable");
+            }
+            else if (c is Behaviour b && b.on) b.Switched(true);
         }
 
         static void Awaken(GameObject go)
         {
             if (!go.activeInHierarchy || go.isPrefab) return;
-            foreach (Component c in go.comps.ToList())
-            {
-                if (c is MonoBehaviour mb) Wake(mb);
-                else if (c is Behaviour b && b.on) b.Switched(true);
-            }
+            foreach (Component c in go.comps.ToList()) Wake(c);
         }
 
         internal static void ActiveChanged(GameObject go, bool was)

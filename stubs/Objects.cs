@@ -56,7 +56,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Component> comps = new List<Component>();
         [NonSerialized] internal Transform tr;
         [NonSerialized] internal bool isPrefab, keep;
-        [NonSerialized] internal int serial;
         internal bool active = true;
         public string tag = "Untagged";
 
