@@ -28,7 +28,7 @@ public class GameClassTests : GameTest
     [Fact]
     public void StoreManagerAddsToEachBalance()
     {
-        PlayerPrefs.SetInt("TotalCoins", 50);
+        PlayerPrefs.SetInt("Cash", 50);
         Start("Menu");
         var store = Singleton<GameController>.Instance.storeManager;
         Assert.Same(Get<StoreManager>("StoreManager"), store);
@@ -37,7 +37,7 @@ public class GameClassTests : GameTest
         store.GiveMediPack(2);
         store.GiveMissile(1);
         store.GiveAirStrike(4);
-        Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(150, PlayerPrefs.GetInt("Cash"));
         Assert.Equal(3, PlayerPrefs.GetInt("MediPacks"));
         Assert.Equal(1, PlayerPrefs.GetInt("Missiles"));
         Assert.Equal(4, PlayerPrefs.GetInt("AirStrikes"));

@@ -138,13 +138,14 @@ public class MenuTests : GameTest
         Assert.True(Get<Button>("Day1").interactable);
         Assert.False(Get<Button>("Day2").interactable);
         Run("press Day1");
-        Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(50, PlayerPrefs.GetInt("Cash"));
         Assert.True(Active("Collected#1"));
         Assert.False(Get<Button>("Day1").interactable);
 
         Start("Menu");
         Run("wait 2");
         Assert.False(Active("DailyBonus"));
+        Assert.Equal("50", Get<Text>("Cash").text);
 
         PlayerPrefs.SetString("LoginDayTime", DateTime.Now.AddHours(-25).ToString());
         Start("Menu");
@@ -152,13 +153,13 @@ public class MenuTests : GameTest
         Assert.True(Get<Button>("Day2").interactable);
         Assert.True(Find("Collected#1").activeSelf);
         Run("press Day2");
-        Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(150, PlayerPrefs.GetInt("Cash"));
 
         PlayerPrefs.SetInt("CurrentGiftCollected", 6);
         PlayerPrefs.SetString("LoginDayTime", DateTime.Now.AddDays(-2).ToString());
         Start("Menu");
         Run("wait 1.1", "press Day7");
-        Assert.Equal(650, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(650, PlayerPrefs.GetInt("Cash"));
         Assert.Equal(0, PlayerPrefs.GetInt("CurrentGiftCollected"));
     }
 
@@ -168,16 +169,16 @@ public class MenuTests : GameTest
         Start("Menu");
         Run("press OpenStore", "press BasicPack", "wait 0.2");
         Assert.Equal("You have been awarded with 50 coins.", Get<Text>("CongratsMessage").text);
-        Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(50, PlayerPrefs.GetInt("Cash"));
         Run("press CongratsOk", "wait 0.1");
         Assert.False(Active("Congrats"));
         Assert.StartsWith("Collect in", Get<Text>("TimeRemaining").text);
         Run("press BasicPack", "wait 0.2");
         Assert.True(Active("MiniPanel"));
         Assert.StartsWith("Come back in", Get<Text>("MiniMessage").text);
-        Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(50, PlayerPrefs.GetInt("Cash"));
         Run("press VideoBtn", "wait 0.2");
-        Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(150, PlayerPrefs.GetInt("Cash"));
         Run("press CloseOffers");
         Assert.False(Active("CoinsOffers"));
 
@@ -185,7 +186,7 @@ public class MenuTests : GameTest
         Run("ads off", "press OpenStore");
         Assert.Equal(Color.grey, Get<Image>("VideoBtn").color);
         Run("press VideoBtn", "wait 0.2");
-        Assert.Equal(150, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(150, PlayerPrefs.GetInt("Cash"));
     }
 
     [Fact]
@@ -196,7 +197,7 @@ public class MenuTests : GameTest
         Run("press OpenStore", "wait 0.1");
         Assert.Equal("50 Coins", Get<Text>("TimeRemaining").text);
         Run("press BasicPack", "wait 0.2");
-        Assert.Equal(50, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(50, PlayerPrefs.GetInt("Cash"));
     }
 
     [Fact]

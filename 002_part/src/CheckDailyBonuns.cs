@@ -88,14 +88,14 @@ public class CheckDailyBonuns : MonoBehaviour
 		// increment gift count
 		PlayerPrefs.SetInt("CurrentGiftCollected" , currentGiftNumber+1);
 		
-		int preamount = PlayerPrefs.GetInt("TotalCoins");
+		int preamount = PlayerPrefs.GetInt("Cash");
 		print ("cash before addition is : " + preamount);
 
 		preamount = preamount + reward;          
 
-        PlayerPrefs.SetInt("TotalCoins" , preamount);
+        PlayerPrefs.SetInt("Cash" , preamount);
 		
-		preamount = PlayerPrefs.GetInt("TotalCoins");
+		preamount = PlayerPrefs.GetInt("Cash");
 		print ("current after addition is : " + preamount);
 		
 

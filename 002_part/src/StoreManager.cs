@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Pays coins into "TotalCoins", the balance the daily bonus also pays into, and hands out items.
+/// Pays coins into "Cash", the balance the daily bonus also pays into, and hands out items.
 /// </summary>
 public class StoreManager : MonoBehaviour
 {
@@ -12,7 +12,7 @@ public class StoreManager : MonoBehaviour
 
     public void addCoins(int coins)
     {
-        Add("TotalCoins", coins);
+        Add("Cash", coins);
     }
 
     public void GiveMediPack(int count)
