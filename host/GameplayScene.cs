@@ -213,7 +213,7 @@ public static class GameplayScene
         car.Add<hoMove>();
         car.Audio(Clip("CarEngine"));
         car.Add<BoxCollider>().enabled = false;
-        car.Add<MapMarker>();
+        car.Add<MapMarker>().markerSprite = Sprite("CarMarker");
         pv.C_Icon = new[] { Sprite("CarRed"), Sprite("CarBlue") };
         pv.Siren = Clip("Siren");
         pv.Guard = guard;

@@ -404,8 +404,11 @@ public class GameplayTests : GameTest, System.IDisposable
         var map = Get<Camera>("MiniMapCamera");
         var fit = new[] { map.rect.x, map.rect.y, map.rect.width, map.rect.height, map.orthographicSize };
         Assert.Equal(new[] { 0.1f, 0.6f, 0.2f, 0.3f, 0.3f }, fit.Select(v => Mathf.Round(v * 1000) / 1000));
-        Get<MapArrow>("MapArrow").rotate(Quaternion.Euler(0, 0, 30));
-        Assert.Equal(30, Find("MapArrow").transform.eulerAngles.z, 3);
+        Run("move 1 0", "wait 0.1");
+        Assert.Equal(270, Find("MapArrow").transform.eulerAngles.z, 3);
+        Run("move -1 0", "wait 0.1");
+        Assert.Equal(90, Find("MapArrow").transform.eulerAngles.z, 3);
+        Assert.Equal("CarMarker", Get<Image>("ParkedCruiser Marker").sprite.name);
     }
 
     [Fact]

@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Shows markerSprite as an icon on the scene's InnerMap, placed at this object's offset from the
-/// player (x and z, one map unit a world unit) and kept within the map's radius.
+/// player (x and z, one map unit a world unit) and kept within the map's radius. Turns the scene's
+/// MapArrow to the player's heading on the north-up map.
 /// </summary>
 [AddComponentMenu("MiniMap/Map marker")]
 public class MapMarker : MonoBehaviour
@@ -13,11 +14,13 @@ public class MapMarker : MonoBehaviour
     private InnerMap innerMap;
     private GameObject player;
     private Image icon;
+    private MapArrow arrow;
 
     void Start()
     {
         innerMap = FindObjectOfType<InnerMap>();
         player = GameObject.Find("Player");
+        arrow = FindObjectOfType<MapArrow>();
         if (innerMap != null)
         {
             icon = new GameObject(name + " Marker", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
@@ -32,6 +35,8 @@ public class MapMarker : MonoBehaviour
         Vector3 offset = transform.position - player.transform.position;
         icon.transform.localPosition = Vector2.ClampMagnitude(new Vector2(offset.x, offset.z), innerMap.getMapRadius());
         icon.sprite = markerSprite;
+        if (arrow != null)
+            arrow.rotate(Quaternion.Euler(0, 0, -player.transform.eulerAngles.y));
     }
 
     void OnDestroy()
