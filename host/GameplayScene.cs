@@ -20,8 +20,11 @@ public static class GameplayScene
 
         var player = Obj("Player");
         player.tag = "Player";
-        player.Add<Player_Controller>(); player.Add<Player_BehaviourController>(); player.Add<Animator>(); player.Add<BoxCollider>();
-        foreach (var part in new[] { "mixamorig:RightHand", "mixamorig:LeftHand", "Bar" }) Solid(part, player.transform, true, 0, 1, 0.5f);
+        player.Add<Player_Controller>(); player.Add<Animator>(); player.Add<BoxCollider>();
+        var pb = player.Add<Player_BehaviourController>();
+        var parts = new[] { "mixamorig:RightHand", "mixamorig:LeftHand", "Bar" }.Select(n => Solid(n, player.transform, true, 0, 1, 0.5f).GetComponent<Collider>()).ToArray();
+        pb.Hands = parts.Take(2).ToArray();
+        pb.Bar = parts[2];
         Obj("PointLight_Pos", player.transform, 0, 0.1f, 0);
         var indicator = Obj("Indicator", player.transform, 0, 2, 0).Add<Indicator>();
         indicator.Enemies = new List<GameObject>();
@@ -42,11 +45,13 @@ public static class GameplayScene
         gc.GamePlayMusic = Clip("GamePlayMusic");
         gc.Levels = Levels();
         gc.Enemy = Guard();
+        pb.Bullet = gc.Enemy.GetComponent<Enemy_Behaviour>().Bullet;
         gc.Drop_Objs = new[] { "BatPickup", "PistolPickup", "RiflePickup", "KeyPickup", "CashPickup" }
             .Select(n => Engine.Prefab(Solid(n, null, true))).ToArray();
         gc.Cam = cam;
         gc.indicat = indicator.gameObject;
         BuildUI(gc);
+        Btn("Attack", gc.Gameplay_Panel.transform, pb.PlayerBehaviour_OnBtnPressed);
 
         var cctv = Obj("CCTV", null, -15, 4, 12);
         var cctvCam = cctv.Add<CCTV_CAM>();

@@ -25,11 +25,11 @@ public class GameplayTests : GameTest, System.IDisposable
     // No test may leave a script exception in the log.
     public void Dispose() { Assert.DoesNotContain("Exception:", Log); }
 
-    // No script fires the player's gun: the guards' bullet prefab, keeping its clone name, stands in.
+    // The player owns the pistol ("Weapon" 2), so Attack fires a bullet, and it hits the target.
     void Shoot(string target)
     {
-        Object.Instantiate(GC.Enemy.GetComponent<Enemy_Behaviour>().Bullet);
-        Run("collide \"Bullet(Clone)\" " + target, "wait 0.6");
+        PlayerPrefs.SetInt("Weapon", 2);
+        Run("press Attack", "collide \"Bullet(Clone)\" " + target, "wait 0.6");
     }
 
     // An alerted guard dies at the third bullet: 100, 50, 0, dead.
@@ -128,23 +128,29 @@ public class GameplayTests : GameTest, System.IDisposable
         var knife = Guard(2);
         Run($"collide {E(2)} mixamorig:RightHand", "wait 0.6", $"collide {E(2)} Bar", "wait 0.6");
         Assert.True(knife.EnemyHealth == 45 && !Hits("mixamorig:RightHand") && !Hits("Bar"));
-        Run($"send {E(2)} Alert", "wait 0.1");
-        Shoot(E(2));
-        Assert.Empty(All("BatPickup(Clone)"));
-        Shoot(E(2));
+        for (int i = 0; i < 2; i++) Run("press Attack", $"collide mixamorig:RightHand {E(2)}", "wait 0.6");
+        Assert.True(knife.EnemyHealth == -5 && All("BatPickup(Clone)").Count == 0 && !Hits("Bar"));
+        Run("press Attack", $"collide mixamorig:RightHand {E(2)}");
         Assert.True(knife.Enemy_Anim.IsTriggered("Death") && !knife.EnemyNav.enabled && !knife.Knife_Bat.activeSelf);
         Assert.True(All("BatPickup(Clone)").Count == 1 && Hud(0) == "1");
-        Run("wait 1");
+        Run("wait 1.4");
+        Assert.True(knife != null);
+        Run("wait 0.2");
         Assert.True(knife == null);
+        PlayerPrefs.SetInt("Weapon", 1);
+        Run("press Attack");
+        Assert.True(Hits("Bar") && All("Bullet(Clone)").Count == 0);
+        PlayerPrefs.SetInt("Weapon", 2);
+        Run("press Attack", "wait 0.1");
+        Assert.True(Find("Bullet(Clone)").transform.position == Player.position + new Vector3(0, 1.2f, 2.5f));
     }
 
     [Fact]
     public void OwnedWeaponsDropAsCashAndTheLastGuardDropsTheKey()
     {
-        PlayerPrefs.SetInt("Weapon", 1); // the bat
         Play();
         Kill(3); Kill(2);
-        Assert.True(All("PistolPickup(Clone)").Count == 1 && All("CashPickup(Clone)").Count == 1 && All("KeyPickup(Clone)").Count == 0);
+        Assert.True(All("PistolPickup(Clone)").Count == 0 && All("CashPickup(Clone)").Count == 2 && All("KeyPickup(Clone)").Count == 0);
         Kill(1);
         Assert.True(All("KeyPickup(Clone)").Count == 1 && Hud(0) == "3");
     }

@@ -8,7 +8,30 @@ public class Player_BehaviourController : MonoBehaviour
 {
     public float Life = 100;
     public float BulletDamage = 10, MeleeDamage = 5;
+    public Collider[] Hands;
+    public Collider Bar;
+    public GameObject Bullet;
     private bool Dead;
+
+    // Strikes with the owned weapon ("Weapon": 0 the hands, 1 the bar, 2 and up a gun): arms the
+    // striking colliders that a guard's or the dog's hit switched off, or fires one bullet ahead.
+    public void PlayerBehaviour_OnBtnPressed()
+    {
+        int weapon = PlayerPrefs.GetInt("Weapon");
+        if (weapon == 0)
+        {
+            foreach (Collider hand in Hands)
+                hand.enabled = true;
+        }
+        else if (weapon == 1)
+        {
+            Bar.enabled = true;
+        }
+        else
+        {
+            Instantiate(Bullet, transform.position + transform.forward + Vector3.up * 1.2f, transform.rotation);
+        }
+    }
 
     // The player stops and takes no movement until brought back.
     public void PlayerBehaviour_OnBtnReleased()
