@@ -29,7 +29,7 @@ public static class Commands
     public static void Run(string line)
     {
         line = line.Trim();
-        if (line.Length == 0 || line.StartsWith("#")) return;
+        if (line.Length == 0) return;
         Console.WriteLine("> " + line);
         var words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
         try { Do(words); }

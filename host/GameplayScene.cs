@@ -249,7 +249,7 @@ public static class GameplayScene
         hb.H_Icon = new[] { Sprite("HeliRed"), Sprite("HeliBlue") };
         var detector = Obj("HeliDetector", t, 0, -10, 0);
         var hd = detector.Add<Heli_detection>();
-        detector.Add<SphereCollider>().radius = 8;
+        detector.Add<SphereCollider>();
         detector.Audio();
         hd.Heli = heli;
         hd.Sounds = Many(5, i => Clip("HeliVoice" + (i + 1)));
@@ -281,7 +281,7 @@ public static class GameplayScene
     {
         var v = Obj(name, parent, 0, 0, z);
         v.tag = tag;
-        v.Add<BoxCollider>().isTrigger = true;
+        v.Add<BoxCollider>();
         v.Add<SpriteRenderer>();
         return v.Add<Enemy_FrontView>();
     }

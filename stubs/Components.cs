@@ -40,11 +40,10 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public override string Describe() { return enabled ? "enabled" : "disabled"; }
     }
     public class BoxCollider : Collider { }
-    public class SphereCollider : Collider { public float radius = 0.5f; }
+    public class SphereCollider : Collider { }
 
     public class Renderer : Component
     {
@@ -159,7 +158,6 @@ namespace UnityEngine
     {
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
-        public bool isDone { get { return true; } }
         public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
         public string data { get { return text; } }
         readonly string file;

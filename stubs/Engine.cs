@@ -190,7 +190,6 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = 0.02f * Time.timeScale;
             time += Time.deltaTime;
-            Time.time = (float)time;
             var behaviours = Behaviours();
             foreach (var mb in behaviours)
                 if (!mb.started && Running(mb))
@@ -357,7 +356,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized) continue;
-                    if (t.Assembly != engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (t.Assembly != engine && !f.IsPublic) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }

@@ -11,7 +11,7 @@ public struct Vector3
     public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
     public static readonly Vector3 zero = new(0, 0, 0), one = new(1, 1, 1), up = new(0, 1, 0),
-        down = new(0, -1, 0), left = new(-1, 0, 0), right = new(1, 0, 0), forward = new(0, 0, 1),
+        down = new(0, -1, 0), right = new(1, 0, 0), forward = new(0, 0, 1),
         back = new(0, 0, -1);
 
     public float sqrMagnitude => x * x + y * y + z * z;
@@ -33,7 +33,6 @@ public struct Vector3
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
     public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
     {
@@ -44,15 +43,6 @@ public struct Vector3
 
     public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
 
-    public static Vector3 ClampMagnitude(Vector3 v, float max) =>
-        v.sqrMagnitude > max * max ? v.normalized * max : v;
-
-    public static float Angle(Vector3 from, Vector3 to)
-    {
-        float den = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-        return den < 1e-15f ? 0 : MathF.Acos(Mathf.Clamp(Dot(from, to) / den, -1, 1)) * Mathf.Rad2Deg;
-    }
-
     public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
 }
 
@@ -62,7 +52,7 @@ public struct Vector2
 
     public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-    public static readonly Vector2 zero = new(0, 0), one = new(1, 1), up = new(0, 1), right = new(1, 0);
+    public static readonly Vector2 zero = new(0, 0);
 
     public float sqrMagnitude => x * x + y * y;
     public float magnitude => MathF.Sqrt(sqrMagnitude);
@@ -83,10 +73,8 @@ public struct Vector2
     public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
     public override int GetHashCode() => HashCode.Combine(x, y);
 
-    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
     public static Vector2 ClampMagnitude(Vector2 v, float max) =>
         v.sqrMagnitude > max * max ? v.normalized * max : v;
-    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
     public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2})");
 }
@@ -126,7 +114,6 @@ public struct Quaternion
             else ay = MathF.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
             return new(Wrap(ax * Mathf.Rad2Deg), Wrap(ay * Mathf.Rad2Deg), Wrap(az * Mathf.Rad2Deg));
         }
-        set { this = Euler(value); }
     }
 
     static float Wrap(float a) { a %= 360; if (a <= 0) a += 360; return a >= 360 ? 0 : a; }
@@ -146,17 +133,7 @@ public struct Quaternion
 
     public static Quaternion Inverse(Quaternion q) { float n = Dot(q, q); return n < 1e-20f ? identity : new(-q.x / n, -q.y / n, -q.z / n, q.w / n); }
 
-    public static Quaternion Normalize(Quaternion q) { float m = MathF.Sqrt(Dot(q, q)); return m < 1e-10f ? identity : new(q.x / m, q.y / m, q.z / m, q.w / m); }
-
-    public Quaternion normalized => Normalize(this);
-
     public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float d = MathF.Abs(Dot(a, b));
-        return d > 0.999999f ? 0 : MathF.Acos(MathF.Min(d, 1)) * 2 * Mathf.Rad2Deg;
-    }
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -182,50 +159,24 @@ public struct Quaternion
 
 public static class Mathf
 {
-    public const float PI = MathF.PI;
     public const float Deg2Rad = MathF.PI / 180;
     public const float Rad2Deg = 180 / MathF.PI;
-    public const float Epsilon = float.Epsilon;
-    public const float Infinity = float.PositiveInfinity;
 
     public static float Abs(float f) => Math.Abs(f);
-    public static int Abs(int i) => Math.Abs(i);
     public static float Min(float a, float b) => a < b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
 
-    public static float Min(params float[] v) { float m = v.Length > 0 ? v[0] : 0; foreach (float f in v) if (f < m) m = f; return m; }
-    public static int Min(params int[] v) { int m = v.Length > 0 ? v[0] : 0; foreach (int f in v) if (f < m) m = f; return m; }
-    public static float Max(params float[] v) { float m = v.Length > 0 ? v[0] : 0; foreach (float f in v) if (f > m) m = f; return m; }
-    public static int Max(params int[] v) { int m = v.Length > 0 ? v[0] : 0; foreach (int f in v) if (f > m) m = f; return m; }
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-    public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
     public static float MoveTowards(float current, float target, float maxDelta) =>
         Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 
-    public static float Sqrt(float f) => MathF.Sqrt(f);
     public static float Sin(float f) => MathF.Sin(f);
     public static float Cos(float f) => MathF.Cos(f);
     public static float Tan(float f) => MathF.Tan(f);
-    public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-    public static float Acos(float f) => MathF.Acos(f);
-    public static float Asin(float f) => MathF.Asin(f);
     public static float Round(float f) => MathF.Round(f);
-    public static int RoundToInt(float f) => (int)MathF.Round(f);
-    public static int FloorToInt(float f) => (int)MathF.Floor(f);
-    public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
-    public static float Sign(float f) => f >= 0 ? 1 : -1;
-
-    public static bool Approximately(float a, float b) =>
-        Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8);
-
-    public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0, length);
-
-    public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360); return d > 180 ? d - 360 : d; }
 }
 
 public struct Rect
@@ -244,18 +195,9 @@ public struct Rect
     public float xMax => _x + _w;
     public float yMax => _y + _h;
 
-    public Vector2 position { get => new(_x, _y); set { _x = value.x; _y = value.y; } }
-    public Vector2 size { get => new(_w, _h); set { _w = value.x; _h = value.y; } }
-    public Vector2 center
-    {
-        get => new(_x + _w / 2, _y + _h / 2);
-        set { _x = value.x - _w / 2; _y = value.y - _h / 2; }
-    }
-
     public void Set(float x, float y, float width, float height) { _x = x; _y = y; _w = width; _h = height; }
 
     public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-    public bool Contains(Vector3 p) => Contains((Vector2)p);
 
     public static bool operator ==(Rect a, Rect b) => a._x == b._x && a._y == b._y && a._w == b._w && a._h == b._h;
     public static bool operator !=(Rect a, Rect b) => !(a == b);
@@ -269,12 +211,9 @@ public struct Color
 {
     public float r, g, b, a;
 
-    public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-    public static readonly Color white = new(1, 1, 1, 1), black = new(0, 0, 0, 1), red = new(1, 0, 0, 1),
-        green = new(0, 1, 0, 1), blue = new(0, 0, 1, 1), yellow = new(1, 235f / 255f, 4f / 255f, 1),
-        grey = new(0.5f, 0.5f, 0.5f, 1), gray = new(0.5f, 0.5f, 0.5f, 1), clear = new(0, 0, 0, 0);
+    public static readonly Color white = new(1, 1, 1, 1), grey = new(0.5f, 0.5f, 0.5f, 1);
 
     public static bool operator ==(Color x, Color y) =>
         (new Vector3(x.r - y.r, x.g - y.g, x.b - y.b).sqrMagnitude + (x.a - y.a) * (x.a - y.a)) < 9.99999944E-11f;
@@ -288,13 +227,7 @@ public struct Color
 
 public static class Random
 {
-    static System.Random s_rng = new();
-
-    public static void InitState(int seed) => s_rng = new(seed);
-
-    // Inclusive of both ends.
-    public static float value => s_rng.Next(0, 16777217) / 16777216f;
+    static readonly System.Random s_rng = new();
 
     public static int Range(int min, int max) => max <= min ? min : s_rng.Next(min, max);
-    public static float Range(float min, float max) => min + (max - min) * value;
 }

@@ -19,7 +19,6 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
         // Whether the network has an ad to give; the host's `ads on|off` sets it.
         internal static bool hasAds = true;
-        internal static bool bannerShown;
         public static void Initialize(string gameId) { isInitialized = true; }
         public static bool IsReady(string placementId) { return isInitialized && hasAds; }
         public static void Show(string placementId, ShowOptions options)
@@ -30,10 +29,10 @@ namespace UnityEngine.Advertisements
         }
         public static class Banner
         {
-            public static void Show(string placementId) { bannerShown = true; Debug.Log("Banner shown"); }
-            public static void Hide() { bannerShown = false; Debug.Log("Banner hidden"); }
+            public static void Show(string placementId) { Debug.Log("Banner shown"); }
+            public static void Hide() { Debug.Log("Banner hidden"); }
         }
-        internal static void Reset() { isInitialized = false; hasAds = true; bannerShown = false; }
+        internal static void Reset() { isInitialized = false; hasAds = true; }
     }
 }
 

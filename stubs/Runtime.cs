@@ -11,13 +11,12 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeScale = 1f;
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -131,7 +130,6 @@ namespace UnityEngine
     public class GUIContent
     {
         public string text, tooltip;
-        public GUIContent() : this("", "") { }
         public GUIContent(string text) : this(text, "") { }
         public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
     }
@@ -169,11 +167,9 @@ namespace UnityEngine
     }
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture.name };
+            return new Sprite { name = texture.name };
         }
     }
     public class AudioClip : Object { }
@@ -190,6 +186,4 @@ namespace UnityEngine
     public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 }

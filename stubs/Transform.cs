@@ -1,5 +1,5 @@
 // Stand-in for the engine's Transform and RectTransform: a parent/child hierarchy with real
-// position and rotation maths (scale is kept but not applied).
+// position and rotation maths.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,11 +14,10 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         internal void CopyFrom(Transform old)
         {
-            localPosition = old.localPosition; localRotation = old.localRotation; localScale = old.localScale;
+            localPosition = old.localPosition; localRotation = old.localRotation;
             parentT = old.parentT;
             if (parentT != null) parentT.children[parentT.children.IndexOf(old)] = this;
             children = old.children;

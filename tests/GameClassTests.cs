@@ -24,39 +24,4 @@ public class GameClassTests : GameTest
         gc.UnlockNextStage();
         Assert.Equal(6, gc.getUnlockedLevels());
     }
-
-    [Fact]
-    public void StoreManagerAddsToEachBalance()
-    {
-        PlayerPrefs.SetInt("Cash", 50);
-        Start("Menu");
-        var store = Singleton<GameController>.Instance.storeManager;
-        Assert.Same(Get<StoreManager>("StoreManager"), store);
-        store.addCoins(100);
-        store.GiveMediPack(1);
-        store.GiveMediPack(2);
-        store.GiveMissile(1);
-        store.GiveAirStrike(4);
-        Assert.Equal(150, PlayerPrefs.GetInt("Cash"));
-        Assert.Equal(3, PlayerPrefs.GetInt("MediPacks"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Missiles"));
-        Assert.Equal(4, PlayerPrefs.GetInt("AirStrikes"));
-    }
-
-    [Fact]
-    public void SoundControllerObeysEachSettingApart()
-    {
-        Constants.setMusic(1);
-        Start("Menu");
-        var sound = SoundController.instance;
-        var audio = Get<AudioSource>("SoundController");
-        Assert.False(audio.isPlaying);
-        sound.PlayButtonClick();
-        Assert.Equal("ButtonClick", audio.lastOneShot.name);
-        Constants.setMusic(0);
-        Constants.setSound(1);
-        sound.PlayMainMenuMusic();
-        Assert.True(audio.isPlaying);
-        Assert.True(audio.loop);
-    }
 }

@@ -280,7 +280,7 @@ public class GameplayTests : GameTest, System.IDisposable
         var indicator = Get<Indicator>("Indicator");
         Run("wait 0.6");
         Assert.Same(Guard(1).gameObject, indicator.Target);
-        Assert.InRange(Vector3.Angle(indicator.transform.forward, Guard(1).transform.position - indicator.transform.position), 0, 1);
+        Assert.True(indicator.transform.rotation == Quaternion.LookRotation(Guard(1).transform.position - indicator.transform.position));
         Player.position = Guard(3).transform.position + new Vector3(2, 0, 0);
         Run("wait 2.1");
         Assert.Same(Guard(3).gameObject, indicator.Target);

@@ -256,5 +256,8 @@ public class MenuTests : GameTest
         Constants.setSound(0);
         Run("key Escape");
         Assert.Equal("ButtonClick", audio.lastOneShot.name);
+        Constants.setMusic(0);
+        Start("Menu");
+        Assert.True(Get<AudioSource>("SoundController").loop);
     }
 }
