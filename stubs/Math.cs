@@ -10,7 +10,7 @@ public struct Vector3
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
-    public static readonly Vector3 zero = new(0, 0, 0), one = new(1, 1, 1), up = new(0, 1, 0),
+    public static readonly Vector3 zero = new(0, 0, 0), up = new(0, 1, 0),
         down = new(0, -1, 0), right = new(1, 0, 0), forward = new(0, 0, 1),
         back = new(0, 0, -1);
 
@@ -163,7 +163,6 @@ public static class Mathf
     public const float Rad2Deg = 180 / MathF.PI;
 
     public static float Abs(float f) => Math.Abs(f);
-    public static float Min(float a, float b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
 
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
