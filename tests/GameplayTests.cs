@@ -32,11 +32,11 @@ public class GameplayTests : GameTest, System.IDisposable
         Run("press Attack", "collide \"Bullet(Clone)\" " + target, "wait 0.6");
     }
 
-    // An alerted guard dies at the third bullet: 100, 50, 0, dead.
+    // An alerted guard dies at the second bullet: 100, 50, 0.
     void Kill(int n)
     {
         Run($"send {E(n)} Alert", "wait 0.1");
-        for (int i = 0; i < 3; i++) Shoot(E(n));
+        for (int i = 0; i < 2; i++) Shoot(E(n));
     }
 
     void Die() { Run(Enumerable.Repeat("collide Player Hand1", 20).Prepend($"send {E(1)} Weapon_Active").ToArray()); }
@@ -83,6 +83,9 @@ public class GameplayTests : GameTest, System.IDisposable
         Assert.True(GC.Lvl_Failed.activeSelf && Time.timeScale == 0);
         Run("press CashContinue", "press Continue", "wait 0.1");
         Assert.True(PlayerPrefs.GetInt("Cash") == 100 && Hud(3) == "99 Secs" && !GC.Lvl_Failed.activeSelf);
+        Run("wait 80");
+        Assert.True(Hud(3) == "19 Secs" && Get<AudioSource>("Game_Controller").isPlaying && Get<Animator>("Timer").enabled);
+        Assert.Contains("event Level 1 Failed", Run("wait 21"));
     }
 
     [Fact]
@@ -121,6 +124,20 @@ public class GameplayTests : GameTest, System.IDisposable
         Assert.InRange(Vector3.Distance(pistol.transform.position, Player.position), 4.4f, 4.5f);
     }
 
+    // A guard without eyes hears a walking player within 2.5 and, in reach, runs one attack loop.
+    [Fact]
+    public void EyelessGuardHearsWalkingPlayerAndAttacksInOneLoop()
+    {
+        Play();
+        var pistol = Guard(3);
+        pistol.Enemy_E = null;
+        Player.position = pistol.transform.position + new Vector3(0, 0, -2);
+        Run("move 0 0.3", "wait 0.04", "move 0 0", "wait 1.1");
+        Assert.True(pistol.Alert_Chk && pistol.Enemy_CurrentState == S.Alert);
+        var loops = (System.Collections.IList)typeof(MonoBehaviour).GetField("routines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(pistol);
+        Assert.Single(loops);
+    }
+
     [Fact]
     public void PunchBarAndBulletsHurtDeadGuardDropsItsWeapon()
     {
@@ -128,8 +145,8 @@ public class GameplayTests : GameTest, System.IDisposable
         var knife = Guard(2);
         Run($"collide {E(2)} mixamorig:RightHand", "wait 0.6", $"collide {E(2)} Bar", "wait 0.6");
         Assert.True(knife.EnemyHealth == 45 && !Hits("mixamorig:RightHand") && !Hits("Bar"));
-        for (int i = 0; i < 2; i++) Run("press Attack", $"collide mixamorig:RightHand {E(2)}", "wait 0.6");
-        Assert.True(knife.EnemyHealth == -5 && All("BatPickup(Clone)").Count == 0 && !Hits("Bar"));
+        Run("press Attack", $"collide mixamorig:LeftHand {E(2)}", "wait 0.6");
+        Assert.True(knife.EnemyHealth == 20 && All("BatPickup(Clone)").Count == 0 && !Hits("Bar"));
         Run("press Attack", $"collide mixamorig:RightHand {E(2)}");
         Assert.True(knife.Enemy_Anim.IsTriggered("Death") && !knife.EnemyNav.enabled && !knife.Knife_Bat.activeSelf);
         Assert.True(All("BatPickup(Clone)").Count == 1 && Hud(0) == "1");
@@ -202,7 +219,7 @@ public class GameplayTests : GameTest, System.IDisposable
         Assert.Equal(2, All("PatrolOfficer").Count(o => o.GetComponent<Enemy_Behaviour>().Alert_Chk));
         Assert.True(Hits("PoliceCar") && Vector3.Distance(car.transform.position, Player.position) <= 4);
         Assert.Equal("Siren", car.GetComponent<AudioSource>().lastOneShot.name);
-        for (int i = 0; i < 3; i++) Shoot("PatrolOfficer");
+        for (int i = 0; i < 2; i++) Shoot("PatrolOfficer");
         Run("wait 2.5");
         Assert.True(All("PatrolOfficer").Count == 1 && Hud(0) == "0");
         Run("send Game_Controller Alert_AllCrusiers", "wait 0.1");
@@ -234,7 +251,7 @@ public class GameplayTests : GameTest, System.IDisposable
     }
 
     [Fact]
-    public void DogWalksRunsAtNearPlayerBitesAndDiesAtFourthBullet()
+    public void DogWalksRunsAtNearPlayerBitesAndDiesWhenHitsTakeItsHealth()
     {
         Play();
         var anim = Get<Animation>("Dog");
@@ -247,9 +264,12 @@ public class GameplayTests : GameTest, System.IDisposable
         Assert.True(anim.playing == "run" && nav.speed == 3);
         Run("wait 1.5", "collide Player Jaw");
         Assert.Equal("95%", Hud(2));
-        for (int i = 0; i < 3; i++) Shoot("Dog");
-        Assert.True(anim.playing == "getHit" && Get<ParticleSystem>("DogBlood").isPlaying && Hits("Dog"));
-        Shoot("Dog");
+        Run("press Attack", "collide mixamorig:LeftHand Dog");    // 100 - 25
+        Assert.True(anim.playing == "getHit" && Get<ParticleSystem>("DogBlood").isPlaying && !Hits("mixamorig:LeftHand"));
+        Run("wait 0.8");
+        Shoot("Dog");    // 75 - 40
+        Assert.True(anim.playing == "getHit" && Hits("Dog"));
+        Shoot("Dog");    // 35 - 40
         Assert.True(anim.playing == "death" && !Hits("Dog"));
         Run("wait 2");
         Assert.Empty(All("Dog"));
@@ -335,9 +355,15 @@ public class GameplayTests : GameTest, System.IDisposable
         Run("send Game_Controller Level_Complete", "wait 2.2");
         Assert.Equal("on Levl:3", Get<Text>("BonusText").text);
         Assert.True(Get<Button>("Bonus").interactable && On("HandPointing") && !Get<Image>("Locker").enabled);
-        Run("press Bonus", "press Reward");
-        Assert.Equal(1, new[] { "MediPacks", "Missiles", "AirStrikes" }.Sum(k => PlayerPrefs.GetInt(k)));
-        Assert.StartsWith("You have been awarded with 1", Get<Text>("BonusMsg").text);
+        Run("press Bonus");
+        string[] items = { "MediPacks", "Missiles", "AirStrikes" }, named = { "mediKit", "missile", "air strike" };
+        for (int i = 0; i < 12; i++)    // the roll is random: each press grants one item, and the message names it
+        {
+            int[] had = items.Select(k => PlayerPrefs.GetInt(k)).ToArray();
+            Run("press Reward");
+            int got = Enumerable.Range(0, 3).Single(j => PlayerPrefs.GetInt(items[j]) == had[j] + 1);
+            Assert.Equal("You have been awarded with 1 " + named[got], Get<Text>("BonusMsg").text);
+        }
         Run("press Claim");
         Assert.True(PlayerPrefs.GetInt("luckyLevelStatus0") == 1 && Get<Text>("BonusText").text == "Clear Levl:6");
         Assert.False(Get<Button>("Bonus").interactable || On("BonusCongrats"));

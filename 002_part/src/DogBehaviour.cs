@@ -131,6 +131,7 @@ public class DogBehaviour : MonoBehaviour {
 		{
 			switch (collision.gameObject.name)
             {
+                case "mixamorig:LeftHand":
                 case "mixamorig:RightHand":
                     Dog_Health(25.0f);
                     Hit();
@@ -172,8 +173,9 @@ public class DogBehaviour : MonoBehaviour {
 	}
 	void Dog_Health(float Damage)
 	{
-		// Death is checked before damage, so it takes a hit at or below zero: bullets take health
-		// 100, 60, 20, -20, and the fourth one kills.
+		// Damage comes first, so the hit that takes health to zero or below kills: bullets take
+		// health 100, 60, 20, -20, and the third one kills.
+		health -= Damage ;
 		if (health <= 0.0f)
         {
             StopAllCoroutines();
@@ -185,7 +187,6 @@ public class DogBehaviour : MonoBehaviour {
         }
         else
 		{
-			health -= Damage ;
 			Anim.Play ("getHit");
             AS.PlayOneShot(DogSounds[2]);
         }

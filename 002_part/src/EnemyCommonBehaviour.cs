@@ -121,8 +121,11 @@ public class EnemyCommonBehaviour : MonoBehaviour
         }
 
         Enemy_CurrentState = Enemy_Behavior.Alert;
-        Enemy_E.GetComponent<Enemy_Eyes>().enabled = false;
-        Enemy_E.SetActive(false);
+        if (Enemy_E != null)
+        {
+            Enemy_E.GetComponent<Enemy_Eyes>().enabled = false;
+            Enemy_E.SetActive(false);
+        }
         if (Alert_Chk == false)
         {		
 			Play_Sound(EnemySounds [7]);
@@ -152,6 +155,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
 
     public void Enemy_Heatlh(float D)
     {
+        EnemyHealth -= D;
         if (EnemyHealth <= 0)
         {
             StopAllCoroutines();
@@ -165,7 +169,6 @@ public class EnemyCommonBehaviour : MonoBehaviour
         else
         {
             Enemy_Anim.SetTrigger("Hit");
-            EnemyHealth -= D;
         }
     }
 

@@ -92,7 +92,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour {
 	void Update () {
 					
 		//Only the player in the scene, all below conditions will be run. If is the player is not in the scene, these condition option will be lock and enemy will still to act.
-		if(Player.gameObject != null)
+		if(Player != null)
 		{
 			if(!First_Enemy)
 			{
@@ -101,9 +101,9 @@ public class Enemy_Behaviour : EnemyCommonBehaviour {
 				{
 					if(Vector3.Distance(this.gameObject.transform.position, Player.transform.position) < 3.5f && Player.GetComponent<Player_Controller>().val > 0.5f)
 					{
-						StopAllCoroutines();
 						//Enemy alert the always mechanics of the different types enemy alert behaviour.
 						Alert();
+						StopAllCoroutines();
 						//Enemy react against to the player.
 						EnemyAttack();
 						//Current Enemy Behaviour is now Alert.
@@ -114,9 +114,9 @@ public class Enemy_Behaviour : EnemyCommonBehaviour {
 					{
 						if(Vector3.Distance(this.gameObject.transform.position, Player.transform.position) < 2.5f && Player.GetComponent<Player_Controller>().val > 0.15f)
 						{
-							StopAllCoroutines();
 							//Enemy alert the always mechanics of the different types enemy alert behaviour.
 							Alert();
+							StopAllCoroutines();
 							//Enemy react against to the player.
 							EnemyAttack();
 							EnemyCurrentState_Var = 0;
@@ -238,6 +238,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour {
 				Hit_Chk = true;
 				switch(collision.gameObject.name)
 				{
+				case "mixamorig:LeftHand":
 				case "mixamorig:RightHand":
 					Enemy_Heatlh(25);
 					break;

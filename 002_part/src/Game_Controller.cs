@@ -463,6 +463,8 @@ public class Game_Controller : MonoBehaviour
         if (TotalTime <= 100)
         {
             TotalTime = 100;
+            Time_Chk = false;
+            Alarm_Chk = false;
         }
         if (Constants.isSoundOn())
         {
