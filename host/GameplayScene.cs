@@ -204,7 +204,7 @@ public static class GameplayScene
         Transform congrats = (s.ref_congratsPanel = UI("BonusCongrats", t, false)).transform;
         s.ref_bonusMsg = Txt("BonusMsg", congrats);
         s.ref_inventory = Img("Inventory", congrats);
-        s.ref_inventorySprites = new[] { Sprite("MediKit"), Sprite("Armor"), Sprite("Missile") };
+        s.ref_inventorySprites = new[] { Sprite("MediKit"), Sprite("Missile"), Sprite("AirStrike") };
         Btn("Reward", congrats, s.showRewardPOP);
         Btn("Claim", congrats, s.disableCongratsPanel);
         return panel;

@@ -97,12 +97,12 @@ public class GameStatePanel : BaseUI {
         }
         else if (luckyNo == 2)
         {
-            ref_bonusMsg.text = "You have been awarded with 1 armor";
+            ref_bonusMsg.text = "You have been awarded with 1 missile";
             refStoreManager.GiveMissile(1);
         }
         else if (luckyNo == 3)
         {
-            ref_bonusMsg.text = "You have been awarded with 1 missile";
+            ref_bonusMsg.text = "You have been awarded with 1 air strike";
             refStoreManager.GiveAirStrike(1);
         }
         ref_congratsPanel.SetActive(true);
