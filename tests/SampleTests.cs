@@ -108,11 +108,11 @@ public class SampleTests : GameTest
         Start("Sample");
         Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Items());
         Assert.Equal("4", Find("4").GetComponentInChildren<Text>().text);
-        Assert.Equal(200 + 800 + 800, Width());    // OnEnable and Start each add 200 per item beyond the first
+        Assert.Equal(800, Width());    // 200 per item beyond the first
         Assert.False(Find("Item").activeSelf);
         Run("press 3");
         Assert.Equal(new[] { "1", "2", "4", "5" }, Items());
-        Assert.Equal(1800 + 600, Width());
+        Assert.Equal(600, Width());
         Assert.DoesNotContain("Exception:", Log);
     }
 
@@ -127,6 +127,7 @@ public class SampleTests : GameTest
         Run("wait 0.02");
         Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Items());
         Assert.Equal("2", Find("2").GetComponentInChildren<Text>().text);
+        Assert.Equal(800, Width());
     }
 
     static IEnumerator Pause(float seconds) { yield return new WaitForSeconds(seconds); }
@@ -148,6 +149,8 @@ public class SampleTests : GameTest
         Run("wait 0.02");
         Assert.True(gc);
         Assert.Same(gc, Singleton<GameController>.Instance);
+        UnityEngine.Object.DestroyImmediate(gc);
+        Assert.True(Singleton<GameController>.Instance);
         Assert.DoesNotContain("Exception:", Log);
     }
 }

@@ -21,17 +21,17 @@ public class DynamicHorizontalSlider : MonoBehaviour
         for (var i = 0; i < scrollContent.transform.childCount; i++)
         {
             // Destroy is deferred to the end of the frame, so childCount does not shrink during
-            // this loop and the old children still count in SetContentHeight.
+            // this loop; the children are detached after it so they don't count in SetContentHeight.
             Destroy(scrollContent.transform.GetChild(i).gameObject);
         }
+        scrollContent.transform.DetachChildren();
     }
     public void SetContentHeight()
     {
-        // Adds 200 per child beyond the first to the current width, e.g. 5 children add 800, and
-        // each call adds again.
+        // The width beyond the first child is 200 per further child, e.g. 800 for 5 children.
         float scrollContentHeight = ((scrollContent.transform.childCount - 1) * 200);
         Debug.Log("scrollContentHeight = " + scrollContentHeight);
-        scrollContent.sizeDelta = new Vector2(scrollContent.sizeDelta.x + scrollContentHeight, scrollContent.sizeDelta.y);
+        scrollContent.sizeDelta = new Vector2(scrollContentHeight, scrollContent.sizeDelta.y);
     }
     private void InitializeList()
     {

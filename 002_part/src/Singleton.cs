@@ -21,7 +21,7 @@ public class Singleton<T> : MonoBehaviour where T : class
 	{
 		get
 		{ 
-			if (_instance == null)
+			if (_instance as UnityEngine.Object == null)
 			{
 				// T must be a component type for AddComponent. The shared object persists across
 				// scenes, so an instance added here does too.
