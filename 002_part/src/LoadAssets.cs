@@ -102,9 +102,9 @@ public class LoadAssets : MonoBehaviour
 		
 		foreach (XmlNode node in nodes) {
 
-			PlayerPrefs.SetString ("PlayStoreLink"+counter, node.SelectSingleNode("PlayStoreLink").InnerText);
-			PlayerPrefs.SetString ("IconLink"+counter, node.SelectSingleNode ("IconLink").InnerText);
-			if (counter < URL.Length) {
+			PlayerPrefs.SetString ("PlayStoreLink"+counter2, node.SelectSingleNode("PlayStoreLink").InnerText);
+			PlayerPrefs.SetString ("IconLink"+counter2, node.SelectSingleNode ("IconLink").InnerText);
+			if (counter2 < URL.Length) {
 				URL [counter2] = node.SelectSingleNode ("IconLink").InnerText;
 				OpenURL [counter2] = node.SelectSingleNode ("PlayStoreLink").InnerText;
 				counter2++;
@@ -145,6 +145,7 @@ public class LoadAssets : MonoBehaviour
 
 		WWW www = new WWW(url);
 		yield return www;
+		if (www.error != null) yield break;
 		www.LoadImageIntoTexture(texture);
 		Tex[Index] = texture;
 		// Takes a 300x300 area from the bottom-left, so icons must be at least 300 pixels on each
@@ -159,6 +160,7 @@ public class LoadAssets : MonoBehaviour
 
 		WWW www = new WWW(url);
 		yield return www;
+		if (www.error != null) yield break;
 		www.LoadImageIntoTexture(texture2);
 		FeatureTex = texture2;
 		Feature.sprite = Sprite.Create (FeatureTex, new Rect (0.0f, 0.0f,  300, 300), new Vector2 (0, 0));
