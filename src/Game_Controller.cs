@@ -1,4 +1,4 @@
-using GUIAnimatorNS;
+using GUIAnimator;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Advertisements;

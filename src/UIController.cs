@@ -1,5 +1,4 @@
 #pragma warning disable 108
-using UnyEngineAlias = UnityEngine.MonoBehaviour;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

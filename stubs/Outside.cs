@@ -38,7 +38,7 @@ namespace UnityEngine.Advertisements
 
 namespace UnityEngine.SceneManagement { internal static class Placeholder { } }
 namespace UnityEngine.Networking { internal static class Placeholder { } }
-namespace GUIAnimatorNS { internal static class Placeholder { } }
+namespace GUIAnimator { internal static class Placeholder { } }
 
 public class IntegrationManager
 {
