@@ -74,7 +74,7 @@ public class GameStatePanel : BaseUI {
     {
         setLuckyLevelStatus();
         // Found after setLuckyLevelStatus; showRewardPOP needs this to be non-null.
-        refStoreManager = FindObjectOfType<StoreManager>() as StoreManager;
+        refStoreManager = FindObjectOfType<StoreManager>();
 
     }
     public void openStore()

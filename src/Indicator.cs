@@ -46,12 +46,10 @@ public class Indicator : MonoBehaviour {
 
         foreach (GameObject E in Enemies) { 
 
-            GameObject CG = E;
-
-            if (CG != null) {
-                if (Vector3.Distance(this.gameObject.transform.position, CG.transform.position) < Dis)
+            if (E != null) {
+                if (Vector3.Distance(this.gameObject.transform.position, E.transform.position) < Dis)
                 {
-                    Dis = Vector3.Distance(this.gameObject.transform.position, CG.transform.position); Target = CG;
+                    Dis = Vector3.Distance(this.gameObject.transform.position, E.transform.position); Target = E;
                 }
             }
         }

@@ -52,11 +52,9 @@ public virtual void  LateUpdate (){
 	// The offset is along world -Z, so the camera does not turn with the target's rotation.
 	transform.position -= Vector3.forward * distance;
 	
-	float yval;
-	Vector3 __v = transform.position;
-	yval = currentHeight;
-	__v.y = yval;
-	transform.position = __v;
+	Vector3 position = transform.position;
+	position.y = currentHeight;
+	transform.position = position;
 	
 	transform.LookAt (target);
 }
