@@ -37,7 +37,7 @@ public class CoinsOffersPanel : MonoBehaviour
     private void OnEnable()
     {
         Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");
-        if (isAddAvailable())
+        if (isAdAvailable())
             videoBtn.color = Color.white;
         else
             videoBtn.color = Color.grey;
@@ -225,7 +225,7 @@ public class CoinsOffersPanel : MonoBehaviour
     {
     }
 
-    private bool isAddAvailable()
+    private bool isAdAvailable()
     {
         if (Advertisement.IsReady("rewardedVideoZone"))
         {
@@ -237,7 +237,7 @@ public class CoinsOffersPanel : MonoBehaviour
 
     public void WatchVideoo()
     {
-        if (!isAddAvailable())
+        if (!isAdAvailable())
             return;
 
         waatchVideo();

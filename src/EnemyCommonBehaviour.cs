@@ -153,7 +153,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
         Enemy_Anim.SetBool(Enemy_Attack, false);
     }
 
-    public void Enemy_Heatlh(float D)
+    public void Enemy_Health(float D)
     {
         EnemyHealth -= D;
         if (EnemyHealth <= 0)

@@ -240,13 +240,13 @@ public class Enemy_Behaviour : EnemyCommonBehaviour {
 				{
 				case "mixamorig:LeftHand":
 				case "mixamorig:RightHand":
-					Enemy_Heatlh(25);
+					Enemy_Health(25);
 					break;
 				case "Bar":
-					Enemy_Heatlh(30);
+					Enemy_Health(30);
 					break;
 				case "Bullet(Clone)":
-					Enemy_Heatlh(50);
+					Enemy_Health(50);
 					EnemyNav.speed = 0;
 					break;
 				}

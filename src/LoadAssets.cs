@@ -123,15 +123,15 @@ public class LoadAssets : MonoBehaviour
 
 		var rect = Panel.rect;
 		rect.Set(Panel.rect.x, Panel.rect.y, Panel.rect.width,Panel.rect.height);
-		float num6;
-		float num5;
-		float num4;
+		float columnWidth;
+		float cellScale;
+		float cellWidth;
 
-		num6 = Panel.rect.width / columnCount;
-		num5 = num6 / Cell.rect.width;
-		num4 = Cell.rect.width * num5;
-		float num3 = num4 * URL.Length;
-		float num2 = num3 * URL.Length;
+		columnWidth = Panel.rect.width / columnCount;
+		cellScale = columnWidth / Cell.rect.width;
+		cellWidth = Cell.rect.width * cellScale;
+		float rowWidth = cellWidth * URL.Length;
+		float gridArea = rowWidth * URL.Length;
 		// Widens the panel by 40 per URL entry on each side, e.g. 3 entries add 120 left and 120
 		// right.
 		Panel.offsetMin = new Vector2 (Panel.offsetMin.x - (40 * URL.Length), Panel.offsetMin.y);
